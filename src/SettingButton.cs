@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Button hook for the settings screen.
+/// </summary>
+public class SettingButton: MonoBehaviour
+{
+	/// <summary>
+	/// Shows the game settings.
+	/// </summary>
+	public void ShowGameSettings()
+	{
+	}
+}
