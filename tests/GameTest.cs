@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static scene, so tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty scene and a save folder of its own.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string saveFolder = Directory.CreateTempSubdirectory ().FullName;
+
+	protected GameTest ()
+	{
+		Host.Clear ();
+		Application.persistentDataPath = saveFolder;
+	}
+
+	public void Dispose ()
+	{
+		Host.Clear ();
+		Directory.Delete (saveFolder, true);
+	}
+
+	/// <summary>
+	/// The first scene, as the start builds it.
+	/// </summary>
+	protected static GameObject StartGame ()
+	{
+		GameObject game = new GameObject ("Game");
+		game.SetActive (false);
+		game.AddComponent<Managers> ();
+		game.AddComponent<LevelManager> ();
+		game.AddComponent<PlayerManager> ();
+		game.AddComponent<DataManager> ();
+		game.AddComponent<GameSceneController> ();
+		game.AddComponent<StartupController> ();
+		game.AddComponent<Fading> ();
+		game.SetActive (true);
+		return game;
+	}
+
+	/// <summary>
+	/// An object under parent, built as a prefab would be before it is shown: inactive objects
+	/// wake when they, or the root above them, are set active.
+	/// </summary>
+	protected static GameObject Make (string name, GameObject parent = null, bool active = true)
+	{
+		GameObject go = new GameObject (name);
+		go.SetActive (active);
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+		}
+		return go;
+	}
+
+	/// <summary>
+	/// Sets a serialized field, as the engine does from a prefab.
+	/// </summary>
+	protected static void Set (object target, string field, object value)
+	{
+		Field (target, field).SetValue (target, value);
+	}
+
+	protected static T Get<T> (object target, string field)
+	{
+		return (T)Field (target, field).GetValue (target);
+	}
+
+	static FieldInfo Field (object target, string field)
+	{
+		for (Type type = target.GetType (); ; type = type.BaseType) {
+			FieldInfo info = type.GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (info != null) {
+				return info;
+			}
+		}
+	}
+
+	protected static string[] Children (GameObject parent)
+	{
+		string[] names = new string[parent.transform.childCount];
+		for (int i = 0; i < names.Length; i++) {
+			names [i] = parent.transform.GetChild (i).gameObject.name;
+		}
+		return names;
+	}
+}
