@@ -5,6 +5,7 @@ public class MainMenuButton: MonoBehaviour
 {
 	public void StartGame()
 	{
+		Messenger.Broadcast ("LEVEL_SELECT_SCREEN");
 	}
 
 	/// <summary>

@@ -10,5 +10,9 @@ public class SettingButton: MonoBehaviour
 	/// </summary>
 	public void ShowGameSettings()
 	{
+		GameObject objSettingsDialog = EpicUtils.FindObject (gameObject.transform.root.gameObject, "SettingsDialog");
+		if (objSettingsDialog != null) {
+			objSettingsDialog.SetActive (true);
+		}
 	}
 }

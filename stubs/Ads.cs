@@ -26,11 +26,16 @@ public static class SelvatroAds
 			Console.WriteLine ("Rewarded ad watched");
 		}
 	}
+
+	internal static void Clear () {
+		rewardedLoaded = false;
+		HasWatchedRewardedAds = false;
+	}
 }
 
 public static class AdmobAdsHandler
 {
-	public static bool isBannerShown { get; private set; }
+	public static bool isBannerShown { get; internal set; }
 
 	public static void ShowBannerAds () {
 		isBannerShown = true;

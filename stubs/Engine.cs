@@ -372,7 +372,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys every object at once and sets time and input back to their start.
+		/// Destroys every object at once, and sets time, input and the services' stand-ins back to
+		/// their start.
 		/// </summary>
 		public static void Clear () {
 			foreach (GameObject go in objects.ToArray ()) {
@@ -384,6 +385,10 @@ namespace UnityEngine
 			Time.deltaTime = 0f;
 			Input.Clear ();
 			Physics2D.touching.Clear ();
+			AudioListener.volume = 1f;
+			Social.scores.Clear ();
+			SelvatroAds.Clear ();
+			AdmobAdsHandler.isBannerShown = false;
 		}
 
 		internal static void Awake (MonoBehaviour behaviour) {

@@ -81,6 +81,32 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// The start object once the main menu shows, after the fade.
+	/// </summary>
+	protected static GameObject StartToMainMenu ()
+	{
+		GameObject game = StartGame ();
+		Host.Run (2f);
+		return game;
+	}
+
+	/// <summary>
+	/// What an action prints.
+	/// </summary>
+	protected static string Output (Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter ();
+		Console.SetOut (output);
+		try {
+			action ();
+		} finally {
+			Console.SetOut (console);
+		}
+		return output.ToString ();
+	}
+
 	protected static string[] Children (GameObject parent)
 	{
 		string[] names = new string[parent.transform.childCount];
