@@ -37,9 +37,7 @@ public class CarBodyController : MonoBehaviour
 
 			else if(coll.gameObject.tag == "Direction")
 			{
-				// Direction triggers send the same message as enemies, so listeners cannot tell
-				// the two apart.
-				Messenger<GameObject>.Broadcast ("CAR_BODY_HIT_ENEMY", coll.gameObject);
+				Messenger.Broadcast ("ENEMY_CHANGE_DIRECTION");
 			}
 		}
 	}

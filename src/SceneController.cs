@@ -148,10 +148,11 @@ public class SceneController : MonoBehaviour
 	IEnumerator ReduceTimer ()
 	{
 		while (timeRemaining > 0) {
+			yield return new WaitForSeconds (1f);
+
 			if (Managers.Level.gameStatus == GameStatus.GAME_IS_OVER)
 				yield break;			
 			
-			yield return new WaitForSeconds (1f);
 			timeRemaining--;
 
 			// The timer label is looked up every tick, so a missing "Timer" object only skips the
