@@ -107,6 +107,20 @@ public abstract class GameTest : IDisposable
 		return output.ToString ();
 	}
 
+	protected static void AssertNear (Vector3 expected, Vector3 actual)
+	{
+		Assert.True (Math.Abs (expected.x - actual.x) < 0.5f && Math.Abs (expected.y - actual.y) < 0.5f, expected + " != " + actual);
+	}
+
+	/// <summary>
+	/// Where the object's x axis points, in degrees about z.
+	/// </summary>
+	protected static double Angle (Transform transform)
+	{
+		Vector3 right = transform.TransformDirection (new Vector3 (1f, 0f, 0f));
+		return Math.Atan2 (right.y, right.x) * 180 / Math.PI;
+	}
+
 	protected static string[] Children (GameObject parent)
 	{
 		string[] names = new string[parent.transform.childCount];

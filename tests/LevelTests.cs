@@ -114,11 +114,6 @@ public class LevelTests : GameTest
 		Host.Frame ();
 	}
 
-	static void AssertNear (Vector3 expected, Vector3 actual)
-	{
-		Assert.True (Math.Abs (expected.x - actual.x) < 0.5f && Math.Abs (expected.y - actual.y) < 0.5f, expected + " != " + actual);
-	}
-
 	[Fact]
 	public void TheLevelStartsWhenItsPassengersAreAboard ()
 	{
@@ -254,15 +249,13 @@ public class LevelTests : GameTest
 		yeti.AddComponent<YetiHand> ();
 		StartTheCar ();
 
-		Vector3 before = yeti.transform.TransformDirection (new Vector3 (1f, 0f, 0f));
+		double before = Angle (yeti.transform);
 		Hit (marker);
 		Host.Run (1f);
 		Hit (marker);
 		Host.Run (1f);
-		Vector3 after = yeti.transform.TransformDirection (new Vector3 (1f, 0f, 0f));
 		// Turned back by 20 degrees a second for a little over 2 seconds.
-		double turned = (Math.Atan2 (after.y, after.x) - Math.Atan2 (before.y, before.x)) * 180 / Math.PI;
-		Assert.InRange (turned, -42, -40);
+		Assert.InRange (Angle (yeti.transform) - before, -42, -40);
 		Assert.Equal (3, Managers.Player.health);
 	}
 
