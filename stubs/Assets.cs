@@ -5,14 +5,10 @@ using System;
 
 namespace UnityEngine
 {
-	public class AsyncOperation
-	{
-	}
-
 	/// <summary>
 	/// A coroutine that yields it goes on the next frame.
 	/// </summary>
-	public sealed class ResourceRequest : AsyncOperation
+	public sealed class ResourceRequest
 	{
 		public Object asset { get; internal set; }
 	}

@@ -31,17 +31,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static GameObject StartGame ()
 	{
-		GameObject game = new GameObject ("Game");
-		game.SetActive (false);
-		game.AddComponent<Managers> ();
-		game.AddComponent<LevelManager> ();
-		game.AddComponent<PlayerManager> ();
-		game.AddComponent<DataManager> ();
-		game.AddComponent<GameSceneController> ();
-		game.AddComponent<StartupController> ();
-		game.AddComponent<Fading> ();
-		game.SetActive (true);
-		return game;
+		return FirstScene.Build ();
 	}
 
 	/// <summary>
