@@ -113,10 +113,11 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step () {
 			List<Collider2D> colliders = Enabled ();
+			float[][] boxes = colliders.ConvertAll (c => c.Box ()).ToArray ();
 			List<(Collider2D, Collider2D)> overlapping = new List<(Collider2D, Collider2D)> ();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
-					float[] a = colliders [i].Box (), b = colliders [j].Box ();
+					float[] a = boxes [i], b = boxes [j];
 					if (colliders [i].gameObject != colliders [j].gameObject
 						&& a [0] <= b [2] && b [0] <= a [2] && a [1] <= b [3] && b [1] <= a [3]) {
 						overlapping.Add ((colliders [i], colliders [j]));

@@ -27,14 +27,6 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// The first scene, as the start builds it.
-	/// </summary>
-	protected static GameObject StartGame ()
-	{
-		return FirstScene.Build ();
-	}
-
-	/// <summary>
 	/// An object under parent, built as a prefab would be before it is shown: inactive objects
 	/// wake when they, or the root above them, are set active.
 	/// </summary>
@@ -76,7 +68,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static GameObject StartToMainMenu ()
 	{
-		GameObject game = StartGame ();
+		GameObject game = FirstScene.Build ();
 		Host.Run (2f);
 		return game;
 	}

@@ -145,7 +145,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void BothControllersGiveEachPathInTheTopDownFrame ()
 	{
-		StartGame ();
+		FirstScene.Build ();
 		foreach (MonoBehaviour controller in new MonoBehaviour[] {
 			Make ("MainMenu").AddComponent<MainMenuController> (),
 			Make ("Level1").AddComponent<SceneController> ()

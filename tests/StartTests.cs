@@ -8,7 +8,7 @@ public class StartTests : GameTest
 	public void StartLoadsTheSavedProgressFadesAndShowsTheMainMenu ()
 	{
 		File.WriteAllLines (Path.Combine (saveFolder, "gamestate.txt"), new[] { "curLevel 4", "totalScore 250", "Lvl1 3", "Lvl2 2", "Lvl3 1" });
-		GameObject game = StartGame ();
+		GameObject game = FirstScene.Build ();
 		Fading fading = game.GetComponent<Fading> ();
 
 		Host.Frame ();
@@ -27,14 +27,14 @@ public class StartTests : GameTest
 	[Fact]
 	public void WhatSaveScoreSavesANewStartReadsBack ()
 	{
-		StartGame ();
+		FirstScene.Build ();
 		Host.Frame ();
 		// Nothing saved yet: the first level alone is open.
 		Assert.Equal (1, Managers.Level.curLevel);
 		Managers.Level.SaveScore (1, 120, 2);
 
 		Host.Clear ();
-		StartGame ();
+		FirstScene.Build ();
 		Host.Frame ();
 		Assert.Equal (2, Managers.Level.curLevel);
 		Assert.Equal (120, Managers.Level.totalScore);
