@@ -43,6 +43,6 @@ public class Bats : EpicSpriteLoader
         }
         yield return new WaitForSeconds(waitTime);
         // Swaps the ends and the facing, so the legs keep alternating.
-        yield return StartCoroutine(Patroling(endPos, startPos, !facingLeft));
+        StartCoroutine(Patroling(endPos, startPos, !facingLeft));
     }
 }

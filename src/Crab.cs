@@ -96,6 +96,6 @@ public class Crab : EpicSpriteLoader
         }
         }
         yield return new WaitForSeconds(waitTime);
-        yield return StartCoroutine(Patroling(!facingLeft));
+        StartCoroutine(Patroling(!facingLeft));
     }
 }

@@ -71,8 +71,8 @@ public class Eye : EpicSpriteLoader
             transform.position = Vector3.Lerp(startPos, endPos, i);
             yield return new WaitForEndOfFrame();
         }
-        // Each leg nests the next one with the ends and the facing swapped.
-        yield return StartCoroutine(Patroling(endPos, startPos, !facingLeft));
+        // Each leg starts the next one with the ends and the facing swapped, then ends.
+        StartCoroutine(Patroling(endPos, startPos, !facingLeft));
     }
 
     // idle

@@ -31,7 +31,7 @@ public class Ghost : EpicSpriteLoader
         yield return new WaitForSeconds(2.5f);
         StartCoroutine("Showing");
         yield return new WaitForSeconds(1.5f);
-        yield return StartCoroutine("Action");
+        StartCoroutine("Action");
     }
     IEnumerator Hiding() {
         spriteRenderer.color = new Color(0, 0, 0, 0.75f);

@@ -44,7 +44,7 @@ public class Mummy : EpicSpriteLoader
         // With attackSpeed 0.1, at most 15 frames play before the stop.
         yield return new WaitForSeconds(1.5f);
         StopCoroutine("Attacking");
-        yield return StartCoroutine("Monitoring");
+        StartCoroutine("Monitoring");
     }
     IEnumerator Attacking() {
         if(attackSprites != null && attackSprites.Length > 0) {

@@ -85,7 +85,7 @@ public class Skull : EpicSpriteLoader
         StopCoroutine("Open");
 
 
-        yield return StartCoroutine("Monitoring");
+        StartCoroutine("Monitoring");
     }
 
     IEnumerator Attacking()

@@ -104,9 +104,8 @@ public class Wolf : EpicSpriteLoader
         }
 
         
-        // Each leg waits for the next one, so the coroutine chain never ends while the object is
-        // active.
-        yield return StartCoroutine(Patroling(endPos, startPos, !facingLeft));
+        // Each leg starts the next one and ends, so the legs don't nest.
+        StartCoroutine(Patroling(endPos, startPos, !facingLeft));
         
     }
 

@@ -76,7 +76,7 @@ public class Zirah : EpicSpriteLoader
         StopCoroutine("Open");
 
 
-        yield return StartCoroutine("Monitoring");
+        StartCoroutine("Monitoring");
     }
 
     IEnumerator Attacking()
