@@ -60,14 +60,11 @@ public class Crab : EpicSpriteLoader
         }
     }
     void activateCollider(int idx) {
-        PolygonCollider2D b;
         foreach (Collider2D collider in compsCollider) {
-            b = (PolygonCollider2D) collider;
-            b.enabled = false;
+            collider.enabled = false;
         }
         // Throws if idx is not below the number of polygon colliders.
-        PolygonCollider2D a = (PolygonCollider2D) compsCollider[idx];
-        a.enabled = true;
+        ((PolygonCollider2D) compsCollider[idx]).enabled = true;
     }
 
 

@@ -62,13 +62,10 @@ public class Kraken : EpicSpriteLoader
         }
     }
     void activateCollider(int idx) {
-        PolygonCollider2D b;
         // All are disabled first so that exactly one collider is active after a mapped frame.
         foreach (Collider2D collider in compsCollider) {
-            b = (PolygonCollider2D) collider;
-            b.enabled = false;
+            collider.enabled = false;
         }
-        PolygonCollider2D a = (PolygonCollider2D) compsCollider[idx];
-        a.enabled = true;
+        ((PolygonCollider2D) compsCollider[idx]).enabled = true;
     }
 }

@@ -71,10 +71,7 @@ public class MainMenuController : MonoBehaviour
 		Hashtable trackTable = new Hashtable ();
 		Component[] coll = objTrack.GetComponents (typeof(EdgeCollider2D));
 		int i = 0;
-		EdgeCollider2D edgeColl;
-	
-		foreach (var item in coll) {
-			edgeColl = (EdgeCollider2D)item;
+		foreach (EdgeCollider2D edgeColl in coll) {
 			int[,] pos = new int[edgeColl.points.Length, 2];
 			for (int ctr = 0; ctr < edgeColl.points.Length; ctr++) {
 				Vector2 objPos = edgeColl.points [ctr];
