@@ -37,8 +37,8 @@ public class LevelSelectController : MonoBehaviour
 			} else {
                 // Here obj and its "Image" child are used without a null check, so both must
                 // exist.
-                GameObject txt = EpicUtils.FindObject(obj, "Image");
-                txt.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
+                GameObject image = EpicUtils.FindObject(obj, "Image");
+                image.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
 			}
 
 		}
@@ -51,10 +51,10 @@ public class LevelSelectController : MonoBehaviour
 		{
             obj.GetComponent<Image>().sprite = (isActive) ? openLevel : closeLevel;
 
-            GameObject txt = EpicUtils.FindObject(obj, "Image");
-            if (txt != null) 
+            GameObject image = EpicUtils.FindObject(obj, "Image");
+            if (image != null) 
 			{
-                txt.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+                image.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
             }
 
 			if (isActive) 

@@ -25,7 +25,7 @@ public class Mummy : EpicSpriteLoader
             attackSprites = convertBytesToSpriteArray(attackBytes);
             for(int i = 1; i <= attackSprites.Length; i++) {
                 // Names start at attack1, so the collider frames are the fourth to the eighth.
-                attackSprites[i-1].name = "attack" + (i);
+                attackSprites[i-1].name = "attack" + i;
             }
         }
     }

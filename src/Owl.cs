@@ -130,9 +130,9 @@ public class Owl : EpicSpriteLoader
         {
             while (true)
             {
-                foreach (Sprite idle in flySprites)
+                foreach (Sprite fly in flySprites)
                 {
-                    spriteRenderer.sprite = idle;
+                    spriteRenderer.sprite = fly;
                     yield return new WaitForSeconds(flySpeed);
                 }
             }
@@ -172,18 +172,18 @@ public class Owl : EpicSpriteLoader
     /// </summary>
     private void Update()
     {
-        Vector3 fwd = new Vector3(this.transform.position.x + raycastOffX, this.transform.position.y + raycastOffY, this.transform.position.z);
+        Vector3 origin = new Vector3(this.transform.position.x + raycastOffX, this.transform.position.y + raycastOffY, this.transform.position.z);
         // The drawn direction is scaled by the ray length so the debug line matches the cast
         // distance.
         Vector3 direction = this.transform.TransformDirection(new Vector3(raycastDirX, raycastDirY, 0)) * raycast;
 
-        Debug.DrawRay(fwd, direction, Color.red);
+        Debug.DrawRay(origin, direction, Color.red);
 
         if (isTwoRaycast)
         {
-            fwd = new Vector3(this.transform.position.x + raycastOffX2, this.transform.position.y + raycastOffY2, this.transform.position.z);
+            origin = new Vector3(this.transform.position.x + raycastOffX2, this.transform.position.y + raycastOffY2, this.transform.position.z);
             direction = this.transform.TransformDirection(new Vector3(raycastDirX2, raycastDirY2, 0)) * raycast2;
-            Debug.DrawRay(fwd, direction, Color.red);
+            Debug.DrawRay(origin, direction, Color.red);
         }
         
     }
@@ -210,11 +210,11 @@ public class Owl : EpicSpriteLoader
 
     void FixedUpdate()
     {
-        Vector3 fwd = new Vector3(this.transform.position.x + raycastOffX, this.transform.position.y + raycastOffY, this.transform.position.z);
+        Vector3 origin = new Vector3(this.transform.position.x + raycastOffX, this.transform.position.y + raycastOffY, this.transform.position.z);
         // Unscaled here because Physics2D.Raycast takes the length as a separate distance.
         Vector3 direction = this.transform.TransformDirection(new Vector3(raycastDirX, raycastDirY, 0));
 
-        RaycastHit2D hit = Physics2D.Raycast(fwd, direction, raycast);
+        RaycastHit2D hit = Physics2D.Raycast(origin, direction, raycast);
 
         if (hit.collider != null)
         {
@@ -239,9 +239,9 @@ public class Owl : EpicSpriteLoader
 
         if (isTwoRaycast)
         {
-            fwd = new Vector3(this.transform.position.x + raycastOffX2, this.transform.position.y + raycastOffY2, this.transform.position.z);
+            origin = new Vector3(this.transform.position.x + raycastOffX2, this.transform.position.y + raycastOffY2, this.transform.position.z);
             direction = this.transform.TransformDirection(new Vector3(raycastDirX2, raycastDirY2, 0));
-            RaycastHit2D hit2 = Physics2D.Raycast(fwd, direction, raycast2);
+            RaycastHit2D hit2 = Physics2D.Raycast(origin, direction, raycast2);
             if (hit2.collider != null)
             {
                 if (hit2.collider.gameObject.name.Equals("Gondola"))

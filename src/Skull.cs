@@ -36,8 +36,7 @@ public class Skull : EpicSpriteLoader
             // frames by sprite name.
             for (int i = 1; i <= attackSprites.Length; i++)
             {
-                Sprite s = attackSprites[i - 1];
-                s.name = "attack" + i;
+                attackSprites[i - 1].name = "attack" + i;
             }
         }
 
@@ -46,8 +45,7 @@ public class Skull : EpicSpriteLoader
             openSprites = convertBytesToSpriteArray(openBytes);
             for (int i = 1; i <= openSprites.Length; i++)
             {
-                Sprite s = openSprites[i - 1];
-                s.name = "open" + i;
+                openSprites[i - 1].name = "open" + i;
             }
         }
     }
@@ -92,9 +90,9 @@ public class Skull : EpicSpriteLoader
     {
         if (attackSprites != null && attackSprites.Length > 0)
         {
-            foreach (Sprite jump in attackSprites)
+            foreach (Sprite sprite in attackSprites)
             {
-                spriteRenderer.sprite = jump;
+                spriteRenderer.sprite = sprite;
                 yield return new WaitForSeconds(attackSpeed);
             }
             yield return null;
@@ -105,9 +103,9 @@ public class Skull : EpicSpriteLoader
     {
         if (openSprites != null && openSprites.Length > 0)
         {
-            foreach (Sprite jump in openSprites)
+            foreach (Sprite sprite in openSprites)
             {
-                spriteRenderer.sprite = jump;
+                spriteRenderer.sprite = sprite;
                 yield return new WaitForSeconds(openSpeed);
             }
             yield return null;

@@ -27,9 +27,9 @@ public class TapHere : MonoBehaviour
 		int delayCount = 0;
 		while (delayCount <= 3) {
 			yield return new WaitForSeconds (0.25f);
-			ChangePauseSprite (false);
+			ChangeTapSprite (false);
 			yield return new WaitForSeconds (0.35f);
-			ChangePauseSprite (true);
+			ChangeTapSprite (true);
 			delayCount++;
 		}
 
@@ -38,7 +38,7 @@ public class TapHere : MonoBehaviour
 		yield return null;
 	}
 
-	void ChangePauseSprite(bool isTap)
+	void ChangeTapSprite(bool isTap)
 	{
 		GetComponent<Image> ().sprite = (isTap) ? TapHereSprite : TapHoldSprite;
 	}

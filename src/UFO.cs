@@ -42,8 +42,7 @@ public class UFO : EpicSpriteLoader
             // One-based names attack1..attackN let Update choose a collider by frame name.
             for (int i = 1; i <= attackSprites.Length; i++)
             {
-                Sprite s = attackSprites[i - 1];
-                s.name = "attack" + i;
+                attackSprites[i - 1].name = "attack" + i;
             }
         }
 
@@ -78,9 +77,9 @@ public class UFO : EpicSpriteLoader
     {
         if (attackSprites != null && attackSprites.Length > 0)
         {
-            foreach (Sprite jump in attackSprites)
+            foreach (Sprite sprite in attackSprites)
             {
-                spriteRenderer.sprite = jump;
+                spriteRenderer.sprite = sprite;
                 yield return new WaitForSeconds(attackSpeed);
             }
 
@@ -100,9 +99,9 @@ public class UFO : EpicSpriteLoader
             // 1.2 s.
             for (int i = 0; i < 6; i++)
             {
-                foreach (Sprite jump in openSprites)
+                foreach (Sprite sprite in openSprites)
                 {
-                    spriteRenderer.sprite = jump;
+                    spriteRenderer.sprite = sprite;
                     yield return new WaitForSeconds(idleSpeed);
                 }
             }

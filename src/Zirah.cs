@@ -35,8 +35,7 @@ public class Zirah : EpicSpriteLoader
             // One-based names match the names checked in Update.
             for (int i = 1; i <= attackSprites.Length; i++)
             {
-                Sprite s = attackSprites[i - 1];
-                s.name = "attack" + i;
+                attackSprites[i - 1].name = "attack" + i;
             }
         }
 
@@ -45,8 +44,7 @@ public class Zirah : EpicSpriteLoader
             openSprites = convertBytesToSpriteArray(openBytes);
             for (int i = 1; i <= openSprites.Length; i++)
             {
-                Sprite s = openSprites[i - 1];
-                s.name = "open" + i;
+                openSprites[i - 1].name = "open" + i;
             }
         }
     }
@@ -83,9 +81,9 @@ public class Zirah : EpicSpriteLoader
     {
         if (attackSprites != null && attackSprites.Length > 0)
         {
-            foreach (Sprite jump in attackSprites)
+            foreach (Sprite sprite in attackSprites)
             {
-                spriteRenderer.sprite = jump;
+                spriteRenderer.sprite = sprite;
                 yield return new WaitForSeconds(attackSpeed);
             }
             yield return null;
@@ -96,9 +94,9 @@ public class Zirah : EpicSpriteLoader
     {
         if (openSprites != null && openSprites.Length > 0)
         {
-            foreach (Sprite jump in openSprites)
+            foreach (Sprite sprite in openSprites)
             {
-                spriteRenderer.sprite = jump;
+                spriteRenderer.sprite = sprite;
                 yield return new WaitForSeconds(openSpeed);
             }
             yield return null;
