@@ -75,7 +75,7 @@ public class PeopleCharacter : MonoBehaviour
 
 		float lerpAmt = 0f;
 		// A speed of 2/3 per second makes each jump take 1.5 s.
-		float speed = 0.6666667f;
+		float speed = 2f/3f;
 
 		GetComponent<PeopleSprite>().StopAllAnimation();
 		GetComponent<PeopleSprite> ().StartJumpAnimation ();

@@ -23,10 +23,6 @@ public class Tracks {
 	/// one allocation per call.
 	/// </summary>
 	public static int[,] getTrackData (int n) {
-		// Stays null. Every branch below returns its own array, so this value reaches the final
-		// return only when n matches none of them.
-		int[,] a = null;
-
 		// Traits shared by all twenty paths: the first three points share one y value, and so do
 		// the last two, so every path opens with a rightward horizontal run and closes with a
 		// horizontal one. Tracks 1, 3, 4, 8 and 12 end moving left; the rest end moving right.
@@ -2578,8 +2574,8 @@ public class Tracks {
 			};
 		}
 		
-		// Reached only when n is outside 0 to 19, so this returns null.
-		return a;
+		// Reached only when n is outside 0 to 19.
+		return null;
 	}
 
 	/// <summary>
@@ -2603,7 +2599,7 @@ public class Tracks {
 		for(; c > 1 || c < -1; c = s) {
 			// One Newton step, with both divisions truncating. For n = 100 and m = 26 this gives
 			// (3 + 26) / 2 = 14.
-			int d = (int)((n / m + m) / 2);
+			int d = (n / m + m) / 2;
 			// s is the signed size of this step; the loop header copies it into c for the next
 			// test.
 			s = m - d;
